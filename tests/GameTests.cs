@@ -1,0 +1,150 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The scripts' counters are static, so the tests share one class and run one at a time.
+public class GameTests {
+	StringWriter output = new StringWriter();
+	GoodHand hand;
+	BadPuppet puppet;
+	Child child;
+
+	public GameTests() {
+		System.Console.SetOut(output);
+		Host.Load(1);
+		Random.seed = 2;
+		GoodHand.pontos = GoodHand.badThings = GoodHand.balance = 0;
+		hand = Engine.scene[0].GetComponent<GoodHand>();
+		puppet = hand.badPuppet;
+		child = hand.child;
+	}
+
+	static void Run(int frames, float horizontal = 0) {
+		Input.axes["Horizontal"] = horizontal;
+		for (int i = 0; i < frames; i++) {
+			Engine.Frame(0.02F);
+		}
+	}
+
+	static void RunUntil(System.Func<bool> done) {
+		for (int i = 0; i < 5000 && !done(); i++) {
+			Run(1);
+		}
+	}
+
+	static string Texture(Component c) => c.renderer.material.mainTexture.name;
+
+	[Fact]
+	public void StartScreenHighlightsAndLoadsTheGame() {
+		Host.Load(0);
+		var play = Engine.scene[0];
+		play.SendMessage("OnMouseEnter");
+		Assert.Equal(Color.red, play.GetComponent<GUITexture>().color);
+		play.SendMessage("OnMouseExit");
+		Assert.Equal(Color.grey, play.GetComponent<GUITexture>().color);
+		play.SendMessage("OnMouseUpAsButton");
+		Assert.Equal(1, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void HandMovesAndFaces() {
+		Run(10, 1);
+		Assert.Equal(10, hand.transform.position.x, 3);
+		Assert.Equal(0, hand.transform.localEulerAngles.y);
+		Run(4, -1);
+		Assert.Equal(6, hand.transform.position.x, 3);
+		Assert.Equal(180, hand.transform.localEulerAngles.y);
+	}
+
+	[Fact]
+	public void HitSwingsAndHurtsOnlyAPuppetWithinReach() {
+		Input.down.Add("Fire1");
+		Run(1);
+		Assert.Equal("betweenFrame", Texture(hand));
+		Run(5);
+		Assert.Equal("endFrame", Texture(hand));
+		Run(5);
+		Assert.Equal("betweenFrame", Texture(hand));
+		Run(5);
+		Assert.Equal("mainFrame", Texture(hand));
+		Assert.Equal("puppetStill", Texture(puppet));
+		Run(34);
+		Input.down.Add("Fire1");
+		Run(16, -1);
+		Assert.Equal("puppetDamaged", Texture(puppet));
+		Assert.False(puppet.isMoving);
+		Assert.Contains("sound: hitted", output.ToString());
+		Run(50);
+		Assert.Equal("puppet", Texture(puppet));
+		Assert.True(puppet.isMoving);
+		Assert.Equal(-25, puppet.speed);
+	}
+
+	[Fact]
+	public void PuppetStandsThenPatrolsAndTurns() {
+		Run(50);
+		Assert.Equal("puppetStill", Texture(puppet));
+		Run(11);
+		Assert.Equal("puppet", Texture(puppet));
+		Assert.Equal(-15, puppet.transform.position.x, 3);
+		RunUntil(() => puppet.speed < 0);
+		float x = puppet.transform.position.x;
+		Run(1);
+		Assert.True(puppet.transform.position.x > x);
+		Assert.Equal(1, puppet.transform.rotation.y);
+	}
+
+	[Fact]
+	public void PuppetAttacksTheChildWhoRespawnsAndCriesInChild4() {
+		Run(10);
+		Assert.Equal(17, child.transform.position.x, 3);
+		RunUntil(() => output.ToString().Contains("sound: hitting"));
+		Assert.False(puppet.isMoving);
+		Assert.True(child.splatParticle.isPlaying);
+		Run(10);
+		Assert.Equal(20, Mathf.Abs(child.transform.position.x));
+		Assert.Equal(1, GoodHand.badThings);
+		Run(10);
+		Assert.Equal(90, puppet.transform.localEulerAngles.z, 3);
+		Run(20);
+		Assert.Equal(0, puppet.transform.localEulerAngles.z, 3);
+		Run(10);
+		Assert.True(puppet.isMoving);
+		child.renderer.material.mainTexture = child.child4;
+		RunUntil(() => Texture(child) == "child4_2");
+		Assert.Contains("sound: kikoCrying", output.ToString());
+		Run(10);
+		Assert.Equal(1, GoodHand.badThings);
+		Run(10);
+		Assert.Equal(2, GoodHand.badThings);
+		Assert.Equal(20, Mathf.Abs(child.transform.position.x));
+	}
+
+	[Fact]
+	public void EdgesWrapEveryoneButSaveOnlyChildren() {
+		RunUntil(() => puppet.transform.position.x > 0);
+		Assert.Equal(25, puppet.transform.position.x);
+		Assert.Equal(0, GoodHand.pontos);
+		RunUntil(() => GoodHand.pontos > 0);
+		Assert.Equal(25, child.transform.position.x);
+	}
+
+	[Fact]
+	public void StatusPanelEndsTheRoundInHeavenOrHellUntilPlayAgain() {
+		Run(50);
+		Assert.Equal(new[] { "GameStatus", "Bad Actions: 0", "Saved Childs: 0", "Balance: 0", "Going to HEAVEN\n" }, GUI.lines);
+		GoodHand.pontos = 5;
+		Run(2);
+		Assert.False(hand.canMove || puppet.isMoving || child.isMoving);
+		Assert.Equal(new Rect(300, 225, 200, 225), GUI.area);
+		Assert.Contains("[PLAY AGAIN]", GUI.lines);
+		GUI.pressed = "PLAY AGAIN";
+		Run(1);
+		Assert.True(hand.canMove && puppet.isMoving && child.isMoving);
+		Assert.Equal(0, GoodHand.pontos);
+		GoodHand.badThings = 5;
+		Run(2);
+		Assert.False(hand.canMove);
+		Assert.Contains("Going to HELL\n", GUI.lines);
+	}
+}
