@@ -69,7 +69,8 @@ public static class Host {
 		child.particleMaterials = new[] { Placeholder("splat1"), Placeholder("splat2") };
 	}
 
-	static void Run(int frames, float horizontal) {
+	// Runs frames of 0.02 s with the Horizontal axis held at the given value.
+	public static void Run(int frames, float horizontal = 0) {
 		Input.axes["Horizontal"] = horizontal;
 		for (int i = 0; i < frames; i++) {
 			Engine.Frame(0.02F);

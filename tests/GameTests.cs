@@ -19,16 +19,9 @@ public class GameTests {
 		child = hand.child;
 	}
 
-	static void Run(int frames, float horizontal = 0) {
-		Input.axes["Horizontal"] = horizontal;
-		for (int i = 0; i < frames; i++) {
-			Engine.Frame(0.02F);
-		}
-	}
-
 	static void RunUntil(System.Func<bool> done) {
 		for (int i = 0; i < 5000 && !done(); i++) {
-			Run(1);
+			Host.Run(1);
 		}
 	}
 
@@ -48,10 +41,10 @@ public class GameTests {
 
 	[Fact]
 	public void HandMovesAndFaces() {
-		Run(10, 1);
+		Host.Run(10, 1);
 		Assert.Equal(10, hand.transform.position.x, 3);
 		Assert.Equal(0, hand.transform.localEulerAngles.y);
-		Run(4, -1);
+		Host.Run(4, -1);
 		Assert.Equal(6, hand.transform.position.x, 3);
 		Assert.Equal(180, hand.transform.localEulerAngles.y);
 	}
@@ -59,22 +52,22 @@ public class GameTests {
 	[Fact]
 	public void HitSwingsAndHurtsOnlyAPuppetWithinReach() {
 		Input.down.Add("Fire1");
-		Run(1);
+		Host.Run(1);
 		Assert.Equal("betweenFrame", Texture(hand));
-		Run(5);
+		Host.Run(5);
 		Assert.Equal("endFrame", Texture(hand));
-		Run(5);
+		Host.Run(5);
 		Assert.Equal("betweenFrame", Texture(hand));
-		Run(5);
+		Host.Run(5);
 		Assert.Equal("mainFrame", Texture(hand));
 		Assert.Equal("puppetStill", Texture(puppet));
-		Run(34);
+		Host.Run(34);
 		Input.down.Add("Fire1");
-		Run(16, -1);
+		Host.Run(16, -1);
 		Assert.Equal("puppetDamaged", Texture(puppet));
 		Assert.False(puppet.isMoving);
 		Assert.Contains("sound: hitted", output.ToString());
-		Run(50);
+		Host.Run(50);
 		Assert.Equal("puppet", Texture(puppet));
 		Assert.True(puppet.isMoving);
 		Assert.Equal(-25, puppet.speed);
@@ -82,40 +75,40 @@ public class GameTests {
 
 	[Fact]
 	public void PuppetStandsThenPatrolsAndTurns() {
-		Run(50);
+		Host.Run(50);
 		Assert.Equal("puppetStill", Texture(puppet));
-		Run(11);
+		Host.Run(11);
 		Assert.Equal("puppet", Texture(puppet));
 		Assert.Equal(-15, puppet.transform.position.x, 3);
 		RunUntil(() => puppet.speed < 0);
 		float x = puppet.transform.position.x;
-		Run(1);
+		Host.Run(1);
 		Assert.True(puppet.transform.position.x > x);
 		Assert.Equal(1, puppet.transform.rotation.y);
 	}
 
 	[Fact]
 	public void PuppetAttacksTheChildWhoRespawnsAndCriesInChild4() {
-		Run(10);
+		Host.Run(10);
 		Assert.Equal(17, child.transform.position.x, 3);
 		RunUntil(() => output.ToString().Contains("sound: hitting"));
 		Assert.False(puppet.isMoving);
 		Assert.True(child.splatParticle.isPlaying);
-		Run(10);
+		Host.Run(10);
 		Assert.Equal(20, Mathf.Abs(child.transform.position.x));
 		Assert.Equal(1, GoodHand.badThings);
-		Run(10);
+		Host.Run(10);
 		Assert.Equal(90, puppet.transform.localEulerAngles.z, 3);
-		Run(20);
+		Host.Run(20);
 		Assert.Equal(0, puppet.transform.localEulerAngles.z, 3);
-		Run(10);
+		Host.Run(10);
 		Assert.True(puppet.isMoving);
 		child.renderer.material.mainTexture = child.child4;
 		RunUntil(() => Texture(child) == "child4_2");
 		Assert.Contains("sound: kikoCrying", output.ToString());
-		Run(10);
+		Host.Run(10);
 		Assert.Equal(1, GoodHand.badThings);
-		Run(10);
+		Host.Run(10);
 		Assert.Equal(2, GoodHand.badThings);
 		Assert.Equal(20, Mathf.Abs(child.transform.position.x));
 	}
@@ -131,19 +124,19 @@ public class GameTests {
 
 	[Fact]
 	public void StatusPanelEndsTheRoundInHeavenOrHellUntilPlayAgain() {
-		Run(50);
+		Host.Run(50);
 		Assert.Equal(new[] { "GameStatus", "Bad Actions: 0", "Saved Childs: 0", "Balance: 0", "Going to HEAVEN\n" }, GUI.lines);
 		GoodHand.pontos = 5;
-		Run(2);
+		Host.Run(2);
 		Assert.False(hand.canMove || puppet.isMoving || child.isMoving);
 		Assert.Equal(new Rect(300, 225, 200, 225), GUI.area);
 		Assert.Contains("[PLAY AGAIN]", GUI.lines);
 		GUI.pressed = "PLAY AGAIN";
-		Run(1);
+		Host.Run(1);
 		Assert.True(hand.canMove && puppet.isMoving && child.isMoving);
 		Assert.Equal(0, GoodHand.pontos);
 		GoodHand.badThings = 5;
-		Run(2);
+		Host.Run(2);
 		Assert.False(hand.canMove);
 		Assert.Contains("Going to HELL\n", GUI.lines);
 	}
