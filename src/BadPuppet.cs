@@ -84,14 +84,14 @@ public class BadPuppet : MonoBehaviour {
 
 	 public virtual IEnumerator Attack()
 	{
-		// Each call delays the next direction change by a second, even when no attack happens.
-		timeToChangeDirection += 1;
 		if (isMoving) {
 			isAttacking = true;
 		}
 		if (isAttacking == true) {
 			isAttacking = false;
 			isMoving = false;
+			// An attack delays the next direction change by the second the puppet stands still.
+			timeToChangeDirection += 1;
 			if (speed < 0) {
 				iTween.RotateTo( gameObject, new Boo.Lang.Hash(){{"z",90},{"time",0.4F}} );
 			}
@@ -107,7 +107,8 @@ public class BadPuppet : MonoBehaviour {
 			audio.PlayOneShot(hittingSFX);
 			StartCoroutine(child.Attacked());
 			yield return new WaitForSeconds(1);
-			isMoving = true;
+			// Stays still if the round has ended meanwhile.
+			isMoving = player.gameObject.GetComponent<GoodHand>().canMove;
 		}
 	}
 
@@ -125,7 +126,7 @@ public class BadPuppet : MonoBehaviour {
 			timeToChangeDirection += 1;
 			yield return new WaitForSeconds(1);
 
-			isMoving = true;
+			isMoving = player.gameObject.GetComponent<GoodHand>().canMove;
 			mainRenderer.material.mainTexture = mainTexture;
 			// After recovering, the puppet walks away in the opposite direction.
 			speed *= -1;

@@ -111,6 +111,11 @@ public class GameTests {
 		Host.Run(10);
 		Assert.Equal(2, GoodHand.badThings);
 		Assert.Equal(20, Mathf.Abs(child.transform.position.x));
+		GoodHand.badThings = GoodHand.pontos + 5;
+		for (int i = 0; i < 40; i++) {
+			Host.Run(1);
+			Assert.False(puppet.isMoving);
+		}
 	}
 
 	[Fact]
