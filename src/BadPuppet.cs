@@ -24,7 +24,7 @@ public class BadPuppet : MonoBehaviour {
 	 /// with, then swaps to mainTexture and starts moving.
 	 /// </summary>
 	 public virtual IEnumerator Start() {
-		mainRenderer = (Renderer)GetComponentInChildren(typeof(Renderer));
+		mainRenderer = GetComponentInChildren<Renderer>();
 		isMoving = false;
 		speed = 25;
 		

@@ -121,7 +121,7 @@ namespace UnityEngine {
 		public AudioSource audio => gameObject.GetComponent<AudioSource>();
 		public GUITexture guiTexture => gameObject.GetComponent<GUITexture>();
 		// No hierarchy: the object's own components are all its children.
-		public virtual Component GetComponentInChildren(System.Type type) => gameObject.components.FirstOrDefault(type.IsInstanceOfType);
+		public virtual T GetComponentInChildren<T>() where T : Component => gameObject.GetComponent<T>();
 	}
 
 	public class Transform : Component {
