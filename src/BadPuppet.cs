@@ -52,29 +52,17 @@ public class BadPuppet : MonoBehaviour {
 		} else {
 		}
 		if (speed > 0) {
-			{
-				int targetY = 0;
-				Quaternion currentRotation = transform.rotation;
-				Quaternion newRotation = currentRotation;
-				float newY = targetY;
-				// Writes the raw quaternion y component, not an Euler angle; with x, z and w
-				// untouched the result is not normalized.
-				newRotation.y = newY;
-				Quaternion finalRotation = newRotation;
-				transform.rotation = finalRotation;
-			}
+			Quaternion rotation = transform.rotation;
+			// Writes the raw quaternion y component, not an Euler angle; with x, z and w
+			// untouched the result is not normalized.
+			rotation.y = 0;
+			transform.rotation = rotation;
 		} else {
 		}
 		if (speed < 0) {
-			{
-				int targetY = 1;
-				Quaternion currentRotation = transform.rotation;
-				Quaternion newRotation = currentRotation;
-				float newY = targetY;
-				newRotation.y = newY;
-				Quaternion finalRotation = newRotation;
-				transform.rotation = finalRotation;
-			}
+			Quaternion rotation = transform.rotation;
+			rotation.y = 1;
+			transform.rotation = rotation;
 		} else {
 		}
 		if (isMoving) {
