@@ -28,27 +28,15 @@ public class GoodHand : MonoBehaviour {
 		}
 
 		if (speed > 0) {
-			{
-				var targetY = 0;
-				Vector3 currentAngles = transform.localEulerAngles;
-				Vector3 newAngles = currentAngles;
-				float newY = targetY;
-				newAngles.y = newY;
-				Vector3 finalAngles = newAngles;
-				transform.localEulerAngles = finalAngles;
-			}
+			Vector3 angles = transform.localEulerAngles;
+			angles.y = 0;
+			transform.localEulerAngles = angles;
 		} else {
 		}
 		if (speed < 0) {
-			{
-				var targetY = 180;
-				Vector3 currentAngles = transform.localEulerAngles;
-				Vector3 newAngles = currentAngles;
-				float newY = targetY;
-				newAngles.y = newY;
-				Vector3 finalAngles = newAngles;
-				transform.localEulerAngles = finalAngles;
-			}
+			Vector3 angles = transform.localEulerAngles;
+			angles.y = 180;
+			transform.localEulerAngles = angles;
 		} else {
 		}
 		if (canMove) {
